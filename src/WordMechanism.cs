@@ -1,3 +1,4 @@
+using VALDAFEN;
 using UnityEngine;
 
 /// <summary>
