@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using VALDAFEN;
 using Xunit;
+using static Play;
 
 // The engine's state is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,24 +24,12 @@ public class InputManagerTests
 		inputManager.Register(owner, KeyCode.G, InputState.Pressed_Released, () => edges++);
 		inputManager.SetKeyCode(InputManager.GRAB, KeyCode.E);
 
-		Tap(KeyCode.G);
+		Hold(KeyCode.G, 0.04f);
 		Assert.Equal((2, 2), (held, edges));
 		Assert.Equal(KeyCode.E, inputManager.GetKeyCode(InputManager.GRAB));
 
 		inputManager.UnRegisterAll(owner);
-		Tap(KeyCode.G);
+		Hold(KeyCode.G, 0.04f);
 		Assert.Equal((2, 2), (held, edges));
-	}
-
-	/// <summary>
-	/// The key is down for two frames, then up for one.
-	/// </summary>
-	static void Tap(KeyCode key)
-	{
-		Input.SetKey(key, true);
-		Engine.Frame();
-		Engine.Frame();
-		Input.SetKey(key, false);
-		Engine.Frame();
 	}
 }

@@ -31,13 +31,12 @@ namespace UnityEngine
 				SceneManager.LoadPending();
 				foreach (var behaviour in behaviours.ToArray())
 				{
-					var live = IsLive(behaviour);
-					if (live && !behaviour.onEnableCalled)
+					var wasLive = behaviour.onEnableCalled;
+					behaviour.onEnableCalled = IsLive(behaviour);
+					if (behaviour.onEnableCalled && !wasLive)
 					{
-						behaviour.onEnableCalled = true;
 						Send(behaviour, "OnEnable");
 					}
-					behaviour.onEnableCalled = live;
 				}
 				foreach (var behaviour in behaviours.ToArray())
 				{
