@@ -141,13 +141,6 @@ namespace UnityEngine
 
 		public Material material => material_ ??= new Material();
 
-		internal override Component Copy()
-		{
-			var copy = (Renderer)base.Copy();
-			copy.material_ = null;
-			return copy;
-		}
-
 		public override string ToString() => $"{base.ToString()}: {material}";
 	}
 
