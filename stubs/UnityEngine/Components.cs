@@ -157,14 +157,7 @@ namespace UnityEngine
 		public Sprite sprite
 		{
 			get => sprite_;
-			set
-			{
-				if (sprite_ != value)
-				{
-					sprite_ = value;
-					Engine.Show($"{name}: {value?.name}");
-				}
-			}
+			set => Engine.ShowChange(this, ref sprite_, value, value?.name);
 		}
 
 		public override string ToString() => $"{base.ToString()}, sprite {sprite?.name}";

@@ -64,6 +64,18 @@ namespace UnityEngine
 
 		internal static void Show(string line) => Console.WriteLine(line);
 
+		/// <summary>
+		/// What a component shows on screen: a new value is stored and printed as `OBJECT: value`.
+		/// </summary>
+		internal static void ShowChange<T>(Component owner, ref T field, T value, string shown)
+		{
+			if (!EqualityComparer<T>.Default.Equals(field, value))
+			{
+				field = value;
+				Show($"{owner.name}: {shown}");
+			}
+		}
+
 		internal static void UnloadScene()
 		{
 			foreach (var gameObject in sceneObjects)

@@ -11,14 +11,7 @@ namespace UnityEngine.UI
 		public string text
 		{
 			get => text_;
-			set
-			{
-				if (text_ != value)
-				{
-					text_ = value;
-					Engine.Show($"{name}: {value}");
-				}
-			}
+			set => Engine.ShowChange(this, ref text_, value, value);
 		}
 
 		public override string ToString() => $"{base.ToString()}, text \"{text}\"";
