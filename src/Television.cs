@@ -22,7 +22,7 @@ public class Television : MonoBehaviour
         audioSource.clip = audioClips[index];
         // With a single clip this divides 0 by 0 and gives NaN.
         var progress = (float)index / (audioClips.Count - 1);
-        audioSource.volume = Mathf.Clamp(0, .1f, progress);
+        audioSource.volume = Mathf.Clamp(progress, 0, .1f);
         audioSource.loop = index >= audioClips.Count - 1;
         audioSource.Play();
         index++;

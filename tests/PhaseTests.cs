@@ -154,16 +154,17 @@ public class PhaseTests
 	{
 		Skip(6);
 		var television = Find<SpriteRenderer>("Television");
+		var audio = Find<AudioSource>("Television");
 		Look(-30, -35);
 		Tap(KeyCode.G);
 		Assert.False(Shown("Remote"));
 
 		Look(-96, 79);
-		foreach (var sprite in new[] { "Snow", "News", "Film" })
+		foreach (var (sprite, volume) in new[] { ("Snow", 0f), ("News", .1f), ("Film", .1f) })
 		{
 			Wait(1f);
 			Tap(KeyCode.E);
-			Assert.Equal(sprite, television.sprite.name);
+			Assert.Equal((sprite, volume), (television.sprite.name, audio.volume));
 		}
 		Assert.Equal(new HearingGamePhase(null).EndPhaseSentence, Sentence);
 		Assert.True(Shown("Delirium Particles"));

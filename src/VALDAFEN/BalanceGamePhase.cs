@@ -120,7 +120,7 @@ namespace VALDAFEN
 			gamePhaseStarted = true;
 			balanceTime = 0f;
 			// Reset per attempt so a retry starts from zero time and a known lean.
-			currentDirection = Sense.Left;
+			sense = Sense.Left;
 			UnitySingleton<InputManager>.Instance.UnRegister(this, KeyCode.Space, InputState.Released);
 			UnitySingleton<InputManager>.Instance.Register(this, UnitySingleton<InputManager>.Instance.GetKeyCode("Move Left"), InputState.Holded, OnMoveLeftHolded);
 			UnitySingleton<InputManager>.Instance.Register(this, UnitySingleton<InputManager>.Instance.GetKeyCode("Move Right"), InputState.Holded, OnMoveRightHolded);
