@@ -73,11 +73,11 @@ namespace VALDAFEN
 				{
 					if (currentDirection == Sense.Left)
 					{
-						UnitySingleton<EquilibrateDisplay>.Instance.DisplayLeft(UnitySingleton<InputManager>.Instance.GetKeyCode("Move Left").ToString());
+						UnitySingleton<EquilibrateDisplay>.Instance.DisplayLeft(UnitySingleton<InputManager>.Instance.GetKeyCode(InputManager.MOVE_LEFT).ToString());
 					}
 					else
 					{
-						UnitySingleton<EquilibrateDisplay>.Instance.DisplayRight(UnitySingleton<InputManager>.Instance.GetKeyCode("Move Right").ToString());
+						UnitySingleton<EquilibrateDisplay>.Instance.DisplayRight(UnitySingleton<InputManager>.Instance.GetKeyCode(InputManager.MOVE_RIGHT).ToString());
 					}
 				}
 				else
@@ -122,8 +122,8 @@ namespace VALDAFEN
 			// Reset per attempt so a retry starts from zero time and a known lean.
 			sense = Sense.Left;
 			UnitySingleton<InputManager>.Instance.UnRegister(this, KeyCode.Space, InputState.Released);
-			UnitySingleton<InputManager>.Instance.Register(this, UnitySingleton<InputManager>.Instance.GetKeyCode("Move Left"), InputState.Holded, OnMoveLeftHolded);
-			UnitySingleton<InputManager>.Instance.Register(this, UnitySingleton<InputManager>.Instance.GetKeyCode("Move Right"), InputState.Holded, OnMoveRightHolded);
+			UnitySingleton<InputManager>.Instance.Register(this, UnitySingleton<InputManager>.Instance.GetKeyCode(InputManager.MOVE_LEFT), InputState.Holded, OnMoveLeftHolded);
+			UnitySingleton<InputManager>.Instance.Register(this, UnitySingleton<InputManager>.Instance.GetKeyCode(InputManager.MOVE_RIGHT), InputState.Holded, OnMoveRightHolded);
 			Character.Instance.BlockCameraMovement(true);
 
 			var gamePhaseData = UnitySingleton<BalanceGamePhaseData>.Instance;

@@ -20,7 +20,7 @@ namespace VALDAFEN
 		{
 			base.OnPhaseStarted();
 
-			UnitySingleton<InputManager>.Instance.Register(this, UnitySingleton<InputManager>.Instance.GetKeyCode("Grab"),
+			UnitySingleton<InputManager>.Instance.Register(this, UnitySingleton<InputManager>.Instance.GetKeyCode(InputManager.GRAB),
 				InputState.Released, OnGrabReleased);
 			UnitySingleton<HearingGamePhaseData>.Instance.remote.SetActive(true);
 			UnitySingleton<HearingGamePhaseData>.Instance.television.gameObject.SetActive(true);
@@ -40,7 +40,7 @@ namespace VALDAFEN
 
 					if (IsVisible(tv.gameObject))
 					{
-						UnitySingleton<KeyDisplay>.Instance.Display("Interact", tv.gameObject);
+						UnitySingleton<KeyDisplay>.Instance.Display(InputManager.INTERACT, tv.gameObject);
 
 						// The interact flag is set by the input callback and consumed here so the
 						// television is handled in Update.
@@ -79,7 +79,7 @@ namespace VALDAFEN
 				var remote = UnitySingleton<HearingGamePhaseData>.Instance.remote;
 				if (IsVisible(remote))
 				{
-					UnitySingleton<KeyDisplay>.Instance.Display("Grab", remote);
+					UnitySingleton<KeyDisplay>.Instance.Display(InputManager.GRAB, remote);
 				}
 				else
 				{
@@ -98,7 +98,7 @@ namespace VALDAFEN
 				hasGrabbed = true;
 				remote.SetActive(false);
 				UnitySingleton<InputManager>.Instance.Register(this,
-					UnitySingleton<InputManager>.Instance.GetKeyCode("Interact"), InputState.Released,
+					UnitySingleton<InputManager>.Instance.GetKeyCode(InputManager.INTERACT), InputState.Released,
 					OnInteractReleased);
 			}
 		}
