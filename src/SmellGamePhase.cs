@@ -39,19 +39,19 @@ public class SmellGamePhase : GamePhase
 
         // Visibility is sampled once per frame and reused for progress, prompt and display so they
         // agree.
-        var isObjectTosmellVisible = IsVisible(UnitySingleton<SmellGamePhaseData>.Instance.ObjectToSmell.gameObject);
+        var isObjectToSmellVisible = IsVisible(UnitySingleton<SmellGamePhaseData>.Instance.ObjectToSmell.gameObject);
 
         // Progress only grows while sniffing and looking at the object; otherwise it decays at the
         // same rate, so a 3 second delay needs 3 unbroken seconds.
-        if (interact && isObjectTosmellVisible)
+        if (interact && isObjectToSmellVisible)
         {
             interactionTime += Time.deltaTime;
             if (interactionTime >= UnitySingleton<SmellGamePhaseData>.Instance.InteractionDelay)
             {
-                var objectToOpen = UnitySingleton<SmellGamePhaseData>.Instance.ObjectToUnlock;
+                var objectsToUnlock = UnitySingleton<SmellGamePhaseData>.Instance.ObjectToUnlock;
                 // Every listed object is switched on before the phase ends; an empty list unlocks
                 // nothing.
-                foreach(var o in objectToOpen)
+                foreach(var o in objectsToUnlock)
                 {
                     o.SetActive(true);
                 }
@@ -70,7 +70,7 @@ public class SmellGamePhase : GamePhase
                 interactionTime -= Time.deltaTime;
         }
 
-        if (isObjectTosmellVisible)
+        if (isObjectToSmellVisible)
         {
             // The prompt shows only while the object is in view and not yet being sniffed.
             if (interact)

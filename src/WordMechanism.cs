@@ -64,13 +64,13 @@ public class WordMechanism : MonoBehaviour
     /// The shared currentIndex resets to 0 when a cube hits its target, so the next cube starts
     /// from its pool's start; a pool without the target eventually runs past its end.
     /// </summary>
-    private bool SetSpritePattern(SpriteRenderer rightCube, SpritePool pool)
+    private bool SetSpritePattern(SpriteRenderer cube, SpritePool pool)
     {
-        if (GetSprite(rightCube) != pool.sprite)
+        if (GetSprite(cube) != pool.sprite)
         {
-            SetSprite(rightCube, pool.pool[currentIndex]);
+            SetSprite(cube, pool.pool[currentIndex]);
             currentIndex++;
-            var success = GetSprite(rightCube) == pool.sprite;
+            var success = GetSprite(cube) == pool.sprite;
             if (success)
             {
                 currentIndex = 0;

@@ -9,7 +9,7 @@ namespace VALDAFEN
 	public class BalanceGamePhase : GamePhase
 	{
 		private bool gamePhaseStarted;
-		private Sense sense;
+		private Sense drift;
 		private Sense currentDirection;
 		private float balanceTime;
 
@@ -28,7 +28,7 @@ namespace VALDAFEN
 		{
 			base.OnPhaseStarted();
 			// Released state, so the stand-up starts when Space is let go, not while held.
-			UnitySingleton<InputManager>.Instance.Register(this, KeyCode.Space, InputState.Released, OnSpacePressed);
+			UnitySingleton<InputManager>.Instance.Register(this, KeyCode.Space, InputState.Released, OnSpaceReleased);
 		}
 
 		public override void Update()
@@ -36,12 +36,12 @@ namespace VALDAFEN
 			base.Update();
 
 			var gamePhaseData = UnitySingleton<BalanceGamePhaseData>.Instance;
-			var balanceRoom = gamePhaseData.BalancePoint;
-			if (!gamePhaseStarted && IsVisible(balanceRoom))
+			var balancePoint = gamePhaseData.BalancePoint;
+			if (!gamePhaseStarted && IsVisible(balancePoint))
 			{
 				// The prompt shows only before the attempt starts and while the balance point is
 				// on screen; otherwise it is hidden every frame.
-				UnitySingleton<KeyDisplay>.Instance.Display(KeyCode.Space, "Stand up", balanceRoom);
+				UnitySingleton<KeyDisplay>.Instance.Display(KeyCode.Space, "Stand up", balancePoint);
 			}
 			else
 			{
@@ -51,9 +51,9 @@ namespace VALDAFEN
 			if (gamePhaseStarted)
 			{
 				balanceTime += Time.deltaTime;
-				// The character keeps rolling toward the current sense, so without input the tilt
+				// The character keeps rolling toward the current drift, so without input the tilt
 				// only grows until the angle limit ends the attempt.
-				var rotation = sense == Sense.Left ? Character.Instance.transform.forward : Character.Instance.transform.forward * -1f;
+				var rotation = drift == Sense.Left ? Character.Instance.transform.forward : Character.Instance.transform.forward * -1f;
 				Character.Instance.transform.Rotate(rotation, Time.deltaTime * gamePhaseData.FallingSpeed);
 				// Only the x and y of up are compared, so this is the roll in the screen plane; a
 				// negative result means leaning to one side, counted as Left.
@@ -69,7 +69,7 @@ namespace VALDAFEN
 
 				// The key hint shows only while the drift and the lean agree, i.e. the player has
 				// not yet pushed back.
-				if (sense == currentDirection)
+				if (drift == currentDirection)
 				{
 					if (currentDirection == Sense.Left)
 					{
@@ -86,7 +86,7 @@ namespace VALDAFEN
 				}
 				// With no key held, drift follows the current lean, so a lean tends to keep
 				// falling the same way.
-				sense = currentDirection;
+				drift = currentDirection;
 
 				// A fall resets to the origin point, drops the move keys and re-arms Space so the
 				// player can retry.
@@ -96,7 +96,7 @@ namespace VALDAFEN
 					Character.Instance.transform.position = gamePhaseData.OriginPoint.transform.position;
 					Character.Instance.transform.rotation = gamePhaseData.OriginPoint.transform.rotation;
 					UnitySingleton<InputManager>.Instance.UnRegisterAll(this);
-					UnitySingleton<InputManager>.Instance.Register(this, KeyCode.Space, InputState.Released, OnSpacePressed);
+					UnitySingleton<InputManager>.Instance.Register(this, KeyCode.Space, InputState.Released, OnSpaceReleased);
 					Character.Instance.BlockCameraMovement(false);
 					UnitySingleton<EquilibrateDisplay>.Instance.Hide();
 					GameManager.SentenceDisplay.SetSentence(FallSentence, gamePhaseData.FallAudio);
@@ -115,12 +115,12 @@ namespace VALDAFEN
 			}
 		}
 
-		private void OnSpacePressed()
+		private void OnSpaceReleased()
 		{
 			gamePhaseStarted = true;
 			balanceTime = 0f;
 			// Reset per attempt so a retry starts from zero time and a known lean.
-			sense = Sense.Left;
+			drift = Sense.Left;
 			UnitySingleton<InputManager>.Instance.UnRegister(this, KeyCode.Space, InputState.Released);
 			UnitySingleton<InputManager>.Instance.Register(this, UnitySingleton<InputManager>.Instance.GetKeyCode(InputManager.MOVE_LEFT), InputState.Holded, OnMoveLeftHolded);
 			UnitySingleton<InputManager>.Instance.Register(this, UnitySingleton<InputManager>.Instance.GetKeyCode(InputManager.MOVE_RIGHT), InputState.Holded, OnMoveRightHolded);
@@ -136,12 +136,12 @@ namespace VALDAFEN
 		/// </summary>
 		private void OnMoveLeftHolded()
 		{
-			sense = Sense.Right;
+			drift = Sense.Right;
 		}
 
 		private void OnMoveRightHolded()
 		{
-			sense = Sense.Left;
+			drift = Sense.Left;
 		}
 
 		/// <summary>

@@ -137,9 +137,9 @@ namespace VALDAFEN
             var index = GetKeyNames().FindIndex(x => x == keyName);
             keyData.KeyDatas[index].keyCode = key;
         }
-        public KeyCode GetKeyCode(string text)
+        public KeyCode GetKeyCode(string keyName)
         {
-            var index = GetKeyNames().FindIndex(x => x == text);
+            var index = GetKeyNames().FindIndex(x => x == keyName);
             return keyData.KeyDatas[index].keyCode;
         }
         public List<string> GetKeyNames()
