@@ -30,7 +30,7 @@ public class SmellGamePhaseData : UnitySingleton<SmellGamePhaseData>
     void Start()
     {
         objectToSmell.gameObject.SetActive(false);
-        foreach (var g in UnitySingleton<SmellGamePhaseData>.Instance.ObjectToUnlock)
+        foreach (var g in objectToUnlock)
         {
             g.SetActive(false);
         }

@@ -50,8 +50,7 @@ namespace VALDAFEN
 
 					Character.Instance.transform.position =
 						UnitySingleton<DeliriumGamePhaseData>.Instance.deliriumPoint.transform.position;
-					Character.Instance.transform.LookAt(UnitySingleton<DeliriumGamePhaseData>.Instance.wall.gameObject
-						.transform);
+					Character.Instance.transform.LookAt(UnitySingleton<DeliriumGamePhaseData>.Instance.wall.transform);
 				}
 
 				wallDelay += Time.deltaTime;

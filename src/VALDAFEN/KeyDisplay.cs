@@ -25,8 +25,7 @@ namespace VALDAFEN
         /// </summary>
         public void Display(string keyName, GameObject gameObject)
         {
-            var key = UnitySingleton<InputManager>.Instance.GetKeyCode(keyName);
-            Display(key, keyName, gameObject);
+            Display(UnitySingleton<InputManager>.Instance.GetKeyCode(keyName), keyName, gameObject);
         }
         public void Display(KeyCode keyCode, string actionName, GameObject gameObject)
         {

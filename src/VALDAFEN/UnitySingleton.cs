@@ -7,9 +7,6 @@ namespace VALDAFEN
     /// scene it logs an error and returns null, and the lookup is retried on the next access.
     /// </summary>
     public class UnitySingleton<T> : MonoBehaviour where T : MonoBehaviour {
-        static UnitySingleton()
-        {
-        }
         static T instance;
         public static T Instance {
             get {
