@@ -119,7 +119,7 @@ namespace VALDAFEN
 		{
 			gamePhaseStarted = true;
 			balanceTime = 0f;
-			// Reset per attempt so a retry starts from zero time and a known lean.
+			// Reset per attempt so a retry starts from zero time and a known drift.
 			drift = Sense.Left;
 			UnitySingleton<InputManager>.Instance.UnRegister(this, KeyCode.Space, InputState.Released);
 			UnitySingleton<InputManager>.Instance.Register(this, UnitySingleton<InputManager>.Instance.GetKeyCode(InputManager.MOVE_LEFT), InputState.Holded, OnMoveLeftHolded);
